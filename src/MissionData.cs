@@ -13,7 +13,7 @@ public class MissionData : MonoBehaviour
 		{
 			instance = this;
 		}
-			else		if (instance == this) 
+			else		if (instance != this) 
 			{
 		Destroy (gameObject);
 			}

@@ -149,6 +149,8 @@ public class GameTests
 		Assert.Contains("missions: 0 1 2 3\n", Out);
 		Program.Run("mission 4");
 		Assert.Contains("not on screen: mission 4", Out);
+		Engine.Load(0);
+		Assert.Single(Engine.objects, o => o.name == "MissionData");
 	}
 
 	[Fact]
