@@ -150,7 +150,7 @@ public static class Program
 		else
 		{
 			GameObject bar = Engine.objects.Find(o => o.name == "TimeBar");
-			Console.WriteLine("mission " + SlotsCollection.CurrentMisson + "  time " + bar.GetComponent<TimeBar>().txt.text + "  bar " + bar.GetComponent<Image>().fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "  " + SlotsCollection.ScrText.text);
+			Console.WriteLine("mission " + SlotsCollection.CurrentMission + "  time " + bar.GetComponent<TimeBar>().txt.text + "  bar " + bar.GetComponent<Image>().fillAmount.ToString("0.00", CultureInfo.InvariantCulture) + "  " + SlotsCollection.ScrText.text);
 			GameObject[] cards = Engine.objects.Where(o => o.name.StartsWith("card ")).ToArray();
 			for (int row = 0; row < 40; row += 10)
 			{

@@ -9,7 +9,7 @@ public class GPGSButton : MonoBehaviour {
 
   //GPGS лидерборд
 
-  private const string liderboardID = "YOUR_LEADERBOARD_ID";
+  private const string leaderboardID = "YOUR_LEADERBOARD_ID";
 
           public void ShowLiderBoard()
   {
@@ -17,7 +17,7 @@ public class GPGSButton : MonoBehaviour {
       if (Social.localUser.authenticated)
       {
        
-        PlayGamesPlatform.Instance.ShowLeaderboardUI(liderboardID);
+        PlayGamesPlatform.Instance.ShowLeaderboardUI(leaderboardID);
      
       }
   }

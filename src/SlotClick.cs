@@ -121,7 +121,7 @@ public class SlotClick : MonoBehaviour
 
 			
 			// Example in mission 0: bonus 6, time 97 becomes 103 and is clamped to maxtime 100.
-			SlotsCollection.time+= SlotsCollection.BonusTime[SlotsCollection.CurrentMisson];
+			SlotsCollection.time+= SlotsCollection.BonusTime[SlotsCollection.CurrentMission];
 			if (SlotsCollection.time > SlotsCollection.maxtime)
 			{
 				SlotsCollection.time = SlotsCollection.maxtime;

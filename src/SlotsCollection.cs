@@ -81,10 +81,10 @@ public class SlotsCollection : MonoBehaviour
 		9, 10, 10, 11, 11, 12, 12, 13, 13, 14, 14, 15, 15, 16, 16, 17, 17, 18, 18,19,19}; 
 
 	/// <summary>
-	/// CurrentMisson indexes BonusTime (19 entries), MissionBackground and TimeBar's maxtime (18
+	/// CurrentMission indexes BonusTime (19 entries), MissionBackground and TimeBar's maxtime (18
 	/// entries), so it must be below 18.
 	/// </summary>
-	public static int CurrentMisson=0;
+	public static int CurrentMission=0;
 	// Инициализация полей при старте миссии
 	void Awake()
 	{
@@ -101,13 +101,13 @@ public class SlotsCollection : MonoBehaviour
 
 		Score = 0;
 
-		CurrentMisson = MissionData.SelectMission;
+		CurrentMission = MissionData.SelectMission;
 
 		sDefeatPanel = DefeatPanel;
 
 		sWinPanel = WinPanel;
 
-		Background.sprite = MissionBackground [CurrentMisson];
+		Background.sprite = MissionBackground [CurrentMission];
 
 		audio = cam.GetComponent<AudioSource>();
 
@@ -213,11 +213,11 @@ public class SlotsCollection : MonoBehaviour
 	{
 		sWinPanel.SetActive (true);
 		// Only raises the saved level: with lm 5, winning mission 2 leaves it at 5.
-		if(PlayerPrefs.GetInt("lm", 0) < CurrentMisson + 1)
+		if(PlayerPrefs.GetInt("lm", 0) < CurrentMission + 1)
 		{
-		MissionData.LastMission = (CurrentMisson+1);
+		MissionData.LastMission = (CurrentMission+1);
 
-		PlayerPrefs.SetInt ("lm", CurrentMisson + 1);
+		PlayerPrefs.SetInt ("lm", CurrentMission + 1);
 
 		PlayerPrefs.Save ();
 

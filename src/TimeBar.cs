@@ -24,11 +24,11 @@ public class TimeBar : MonoBehaviour
 		timebar.fillAmount = 1;
 
 		// Вычислим предельное время и время для текущего этапа
-		time = maxtime[SlotsCollection.CurrentMisson];
+		time = maxtime[SlotsCollection.CurrentMission];
 
 		SlotsCollection.time = time;
 
-		SlotsCollection.maxtime = maxtime [SlotsCollection.CurrentMisson];
+		SlotsCollection.maxtime = maxtime [SlotsCollection.CurrentMission];
 
 		SlotsCollection.time = SlotsCollection.maxtime;
 	}
