@@ -42,7 +42,7 @@ public class SlotClick : MonoBehaviour
 				SlotsCollection.ActiveSlot2 = MeSlot;
 
 				SlotsCollection.audio.PlayOneShot (SlotsCollection.ClkSound);
-				GetAS ();
+				CheckPair ();
 				
 			}
 
@@ -77,7 +77,7 @@ public class SlotClick : MonoBehaviour
 	}
 	}
 
-	bool GetAS()
+	bool CheckPair()
 	{
 		// The same card clicked twice is undone, leaving one card open.
 		if (SlotsCollection.ActiveSlot1==SlotsCollection.ActiveSlot2)

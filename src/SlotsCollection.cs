@@ -167,9 +167,9 @@ public class SlotsCollection : MonoBehaviour
 			// получим случйный индекс слота для обмена в игровом поле
 			randomIndex = Random.Range( 0, Slot.Count );
 
-			GameObject roc = Slot[randomIndex];
+			GameObject randomSlot = Slot[randomIndex];
 
-			SlotData rs = roc.GetComponent<SlotData>();
+			SlotData rs = randomSlot.GetComponent<SlotData>();
 
 			// из случайного слота взяли знчеие слота
 			int randomSlotIndex = rs.SlotIndex;
