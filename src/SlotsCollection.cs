@@ -231,7 +231,7 @@ public class SlotsCollection : MonoBehaviour
         if (Social.localUser.authenticated)
         {
             // Reports the number of unlocked levels, not the round score; the result is ignored.
-            Social.ReportScore((long)MissionData.LastMission, LeaderboardId, success => { });
+            Social.ReportScore(MissionData.LastMission, LeaderboardId, success => { });
         }
     }
 }

@@ -46,7 +46,7 @@ public class TimeBar : MonoBehaviour
 				SlotsCollection.time -= Time.deltaTime;
 
 				// Example: 45 left of 90 fills half the bar.
-				timebar.fillAmount = (SlotsCollection.time / SlotsCollection.maxtime) * 1;
+				timebar.fillAmount = SlotsCollection.time / SlotsCollection.maxtime;
 
 				// Rounds to nearest, so the last half second can show 0.
 				txt.text = System.Convert.ToInt32 (SlotsCollection.time).ToString();
